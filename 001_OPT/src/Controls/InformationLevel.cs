@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+
+
+
+
+namespace OPT.Controls
+
+{
+    public enum InformationLevel
+
+    {
+
+        Normal,
+
+        Importance
+
+    }
+
+}
