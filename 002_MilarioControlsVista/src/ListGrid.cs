@@ -19,6 +19,7 @@ public partial class ListGrid : ListView
     public ListGrid()
     {
         InitializeComponent();
+        InitializeCheckBoxesImageList();
         
         // 响应header变化
         this.HeaderStyle = ColumnHeaderStyle.Nonclickable;
