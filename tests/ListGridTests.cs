@@ -131,7 +131,7 @@ public class ListGridTests
 
         grid.SetUpdateFlag(added, 1);
         grid.ItemsClear();
-        Assert.Equal(0, grid.Items.Count);
+        Assert.Empty(grid.Items);
         Assert.Empty(grid.Controls);
     }
 

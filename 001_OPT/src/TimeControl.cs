@@ -292,6 +292,8 @@ namespace OPT
 
             Trigger.Stop();
 
+            Tools.IsPaused = false;
+
             _Trace.Clear();
 
             PinkMachine.Instance.Refresh();
