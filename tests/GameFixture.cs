@@ -14,13 +14,14 @@ using Timer = System.Windows.Forms.Timer;
 /// Starts the game the way it starts itself, Program.Main on a thread of its own, once for all the
 /// game's tests, and runs their steps on the window's thread.
 /// </summary>
-public class GameFixture
+public class GameFixture : IDisposable
 {
     public readonly List<string> Milestones = new List<string>();
+    private readonly Thread ui;
 
     public GameFixture()
     {
-        Thread ui = new Thread(delegate()
+        ui = new Thread(delegate()
         {
             typeof(FmMain).Assembly.GetType("OPT.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
         });
@@ -35,6 +36,16 @@ public class GameFixture
                     if (ev.Name != "OneSecond" && ev.Name != "ExceptionOccured")
                         ev.AddEventHandler(machine, new EventHandler(delegate(object sender, EventArgs e) { lock (Milestones) Milestones.Add(TimeControl.Instance.TotalTime + " " + sender); }));
         });
+    }
+
+    /// <summary>
+    /// Closes the window, which ends Program.Main, and the player link.
+    /// </summary>
+    public void Dispose()
+    {
+        Ui(() => FmMain.Instance.Close());
+        ui.Join(10000);
+        Communicator.Server = "localhost";
     }
 
     /// <summary>

@@ -51,6 +51,7 @@ namespace OPT
 
 
 
+    [DataContract]
     public class InitData : JSonObject
     {
         public InitData() : base("InitData")
@@ -63,6 +64,7 @@ namespace OPT
     }
 
 
+    [DataContract]
     public class OnlineUsers : JSonObject
     {
        
@@ -100,6 +102,7 @@ namespace OPT
         }
     }
 
+    [DataContract]
     public class PrivateMessage : JSonObject
     {
         public PrivateMessage() : base("Private")
@@ -124,6 +127,7 @@ namespace OPT
         }
     }
 
+    [DataContract]
     public class RegisterMessage : JSonObject
     {
         public RegisterMessage():base("Register")
@@ -152,6 +156,7 @@ namespace OPT
     /// <summary>
     /// save the instant info
     /// </summary>
+    [DataContract]
     public class InstantMessage : JSonObject
     {
 
@@ -311,6 +316,7 @@ namespace OPT
         }
     }
 
+    [DataContract]
     public class MileStoneMessage : JSonObject
     {
 
@@ -491,9 +497,8 @@ namespace OPT
             this.Product1Number = Product1.ProductsNumber;
             this.Product1Remaining = Product1.RemainP1.Count;
             this.Product1Sold = Account.SaledP1;
-            // This subtracts Account.SaledP2, not SaledP1, and has no clamp, so the result can be
-            // negative.
-            this.Product1Unsold = Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP2;
+            // No clamp here, so the result can be negative.
+            this.Product1Unsold = Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1;
             this.Product1SalesValue = Tools.P1Price * Account.SaledP1;
             this.Salary = Account.PaidSalary;
             // Material cost is charged on everything built, sold or not. Example: Material1 2 × 10
@@ -506,6 +511,7 @@ namespace OPT
     /// <summary>
     /// client instruction
     /// </summary>
+    [DataContract]
     public class ClientInstruction : JSonObject
     {
         /// <summary>
