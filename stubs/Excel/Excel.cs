@@ -9,8 +9,6 @@ namespace Excel
 {
     public enum XlSaveAsAccessMode
     {
-        xlNoChange = 1,
-        xlShared = 2,
         xlExclusive = 3
     }
 
