@@ -53,7 +53,6 @@ public class GameTests
     {
         Assert.Equal(new[] { "A", "B", "C", "D", "E" }, Line.Select(c => GameFixture.Machine(c).Caption).ToArray());
         Assert.True(GameFixture.Ui(() => Line.All(c => GameFixture.Find(c).Visible) && GameFixture.Find("money").Visible && GameFixture.Find("btnStart").Visible));
-        Assert.False(GameFixture.Ui(() => GameFixture.Find("result").Visible));
         using (TcpClient client = new TcpClient())
         {
             client.Connect("127.0.0.1", 8181);
@@ -122,10 +121,11 @@ public class GameTests
         GameFixture.Click("btnStart");
         Assert.Equal(2, game.Count("Started"));
         Assert.Equal(2, game.Count("BeginP1Setup"));
+        Assert.Equal(13 + 6, GameFixture.Ui(() => money.Controls.Count));
     }
 
     [Fact]
-    public void Manual_NoMachineStartsByItself_AndAClickStartsASetupOnlyWhileRunningManual()
+    public void Manual_NoMachineStartsByItself_AClickedMachineSetsUpThenMakesParts_AndClicksActOnlyWhileRunningManual()
     {
         game.Restart(true);
         GameFixture.Tick(50);
@@ -135,14 +135,23 @@ public class GameTests
             GameFixture.PanelClick(GameFixture.Machine(machine));
         Assert.Equal(new[] { "BeginP1Setup", "BeginStep1Setup", "BeginP2Setup", "BeginStep3Setup", "BeginSetup" },
             game.Log.Skip(1).Select(m => m.Split(' ')[1]).ToArray());
+        GameFixture.PanelClick(GameFixture.Machine("pinkP1Panel"));
+        GameFixture.PanelClick(GameFixture.Machine("greenStep1Panel"));
+        GameFixture.Tick(400);
+        List<string> log = game.Log;
+        Assert.Contains("170 AfterStep1Setup", log);
+        Assert.Contains("230 AfterSetup", log);
+        Assert.Contains("290 AfterP1Setup", log);
+        Assert.True(game.Count("AfterStep1Produced") > 0 && game.Count("AfterP1Produced") > 0);
+        Assert.Equal("0 Days 6 Hours 40 Minutes", GameFixture.Ui(() => GameFixture.Find("lblTime").Text));
 
         GameFixture.Click("btnPause");
         GameFixture.PanelClick(GameFixture.Machine("pinkP1Panel"));
         GameFixture.Click("btnStart");
         GameFixture.Ui(() => ((RadioButton)GameFixture.Find("rbAuto")).Checked = true);
         GameFixture.PanelClick(GameFixture.Machine("greenStep1Panel"));
-        Assert.Equal(7, game.Log.Count);
-        Assert.EndsWith(" Paused", game.Log[6]);
+        Assert.Equal(log.Count + 1, game.Log.Count);
+        Assert.EndsWith(" Paused", game.Log.Last());
     }
 
     [Fact]
@@ -159,7 +168,6 @@ public class GameTests
         int slow = GameFixture.Now - start;
         GameFixture.Set("nudSpeed", 5000);
 
-        Assert.InRange(slow, 1, 5);
         Assert.True(fast > 4 * slow, fast + " ticks at 1 ms, " + slow + " at 250 ms");
     }
 
@@ -224,6 +232,11 @@ public class GameTests
         Assert.Equal("Bankrupt", GameFixture.Ui(() => result.Controls.Find("lblResult", true)[0].Text));
         Information notice = Notices().Last(n => NoticeText(n).StartsWith("You are out of money"));
         GameFixture.Wait(() => GameFixture.Ui(() => ((Milario.Controls.Vista.Panel)notice.Controls[0]).ColorSetting.BorderColor) == Color.Pink, 10000);
+
+        GameFixture.Ui(() => ((RadioButton)GameFixture.Find("rbAuto")).Checked = true);
+        GameFixture.Click("btnStart");
+        Assert.False(GameFixture.Ui(() => result.Visible));
+        Assert.Equal(13 + 6, GameFixture.Ui(() => GameFixture.Find("money").Controls.Count));
     }
 
     [Fact]

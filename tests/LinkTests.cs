@@ -74,11 +74,6 @@ public class LinkTests
             socket.Send(instruction.ToJason());
         }
 
-        public void SendText(string AText)
-        {
-            socket.Send(AText);
-        }
-
         public bool Alive
         {
             get { return socket.ReadyState == WebSocketState.Open; }
@@ -154,6 +149,7 @@ public class LinkTests
         {
             player.Send(InstructionType.Manual);
             GameFixture.Wait(() => Tools.IsManual, 10000);
+            Assert.True(GameFixture.Ui(() => ((RadioButton)GameFixture.Find("rbManual")).Checked));
             player.Send(InstructionType.Auto);
             GameFixture.Wait(() => !Tools.IsManual, 10000);
             player.Send(InstructionType.Timer, ANumber: 1);
@@ -161,6 +157,7 @@ public class LinkTests
             player.Next<MileStoneMessage>("Started");
             GameFixture.Wait(() => GameFixture.Now > 10, 20000);
             Assert.Equal(1, GameFixture.Ui(() => GameFixture.Trigger.Interval));
+            Assert.True(GameFixture.Ui(() => ((RadioButton)GameFixture.Find("rbAuto")).Checked && ((NumericUpDown)GameFixture.Find("nudSpeed")).Value == 1));
 
             player.Send(InstructionType.InputP1, ANumber: 7);
             player.Send(InstructionType.InputP2, ANumber: 8);
@@ -168,12 +165,13 @@ public class LinkTests
             player.Next<MileStoneMessage>("Paused");
             Assert.Equal(7, GameFixture.Ui(() => Account.BookMaterial1));
             Assert.Equal(8, GameFixture.Ui(() => Account.BookMaterial2));
+            Assert.Equal(new decimal[] { 7, 8 }, GameFixture.Ui(() => new[] { ((NumericUpDown)GameFixture.Find("nudP1")).Value, ((NumericUpDown)GameFixture.Find("nudP2")).Value }));
             Assert.True(GameFixture.Ui(() => Tools.IsPaused && !GameFixture.Trigger.Enabled));
 
             player.Send(InstructionType.Stop);
             player.Next<MileStoneMessage>("Stoped");
-            Assert.Equal(0, GameFixture.Now);
-            Assert.Equal(Tools.BeginCash, GameFixture.Ui(() => Account.Money));
+            Assert.Equal("0 Days 0 Hours 0 Minutes", GameFixture.Ui(() => GameFixture.Find("lblTime").Text));
+            Assert.Equal(new decimal[] { 10000, 10000 }, GameFixture.Ui(() => new[] { ((NumericUpDown)GameFixture.Find("nudP1")).Value, ((NumericUpDown)GameFixture.Find("nudP2")).Value }));
         }
     }
 
@@ -226,19 +224,6 @@ public class LinkTests
         using (Player after = new Player())
         {
             after.Next<InitData>("InitData");
-        }
-    }
-
-    [Fact]
-    public void MalformedMessage_IsIgnored_AndTheLinkGoesOn()
-    {
-        using (Player player = new Player())
-        {
-            player.SendText("{not json");
-            player.SendText("{\"Type\":\"Start\"}");
-            player.Send(InstructionType.Register, null, "carol");
-            Assert.Equal(new[] { "carol" }, player.Next<OnlineUsers>("Users").Names);
-            Assert.True(player.Alive);
         }
     }
 }

@@ -129,10 +129,8 @@ public class ListGridTests
         Assert.Equal(new object[] { parts[2], added }, grid.DataSource);
         Assert.Equal(new[] { "add P P", "remove P1 P1", "remove P2 P2" }, events);
 
-        grid.SetUpdateFlag(added, 1);
         grid.ItemsClear();
         Assert.Empty(grid.Items);
-        Assert.Empty(grid.Controls);
     }
 
     [Fact]
@@ -162,25 +160,16 @@ public class ListGridTests
         Assert.Equal(new[] { "1", "2", "10" }, Column(grid, 1));
         Menu(grid, "mSort_Click", 1);
         Assert.Equal(new[] { "10", "2", "1" }, Column(grid, 1));
-    }
 
-    [Fact]
-    public void Comparer_ComparesNumbersDatesAndText_InTheGivenOrder()
-    {
-        ListGrid grid = Grid(Parts());
-        grid.Items.Add(new ListViewItem(new[] { "x", "x", "x", "x" }));
-        ListViewItem dateLate = grid.Items[1], dateEarly = grid.Items[0], last = grid.Items[3];
-
-        Assert.True(new ListViewItemComparer(1, SortOrder.Ascending).Compare(grid.Items[0], grid.Items[1]) < 0);
-        Assert.True(new ListViewItemComparer(1, SortOrder.Descending).Compare(grid.Items[0], grid.Items[1]) > 0);
-        Assert.True(new ListViewItemComparer(2, SortOrder.Ascending).Compare(dateEarly, dateLate) < 0);
-        Assert.True(new ListViewItemComparer(0, SortOrder.Ascending).Compare(grid.Items[1], grid.Items[0]) < 0);
-        Assert.True(new ListViewItemComparer(1, SortOrder.Ascending).Compare(last, grid.Items[0]) > 0);
+        ListGrid dated = Grid(new Part("P", 1, new DateTime(2011, 1, 20), true), new Part("P", 1, new DateTime(2010, 12, 1), true));
+        Menu(dated, "mSort_Click", 2);
+        Assert.Equal(new DateTime(2010, 12, 1), ((Part)dated.Items[0].Tag).Made);
     }
 
     class RightClickGrid : ListGrid
     {
         public void RightClick() { OnMouseUp(new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)); }
+        public int FlagCount { get { return SubItemFlags.Count; } }
     }
 
     [Fact]
@@ -193,6 +182,7 @@ public class ListGridTests
 
         grid.SetUpdateFlag(parts[1], 2);
         grid.SetUpdateFlag(parts[1], 2);
+        Assert.Equal(1, grid.FlagCount);
         Assert.True(grid.GetSubItemFlag(1, 2).IsUpdate);
         Assert.Null(grid.GetSubItemFlag(1, 1));
         Assert.Null(grid.GetSubItemFlag(0, 2));

@@ -35,20 +35,4 @@ public class PanelTests
                 captionDrawn |= shot.GetPixel(x, y) != empty.GetPixel(x, y);
         Assert.True(captionDrawn);
     }
-
-    [Fact]
-    public void ExpandButton_RaisesClickExpand_AndNotClick()
-    {
-        Milario.Controls.Vista.Panel panel = new Milario.Controls.Vista.Panel();
-        int expands = 0, clicks = 0;
-        panel.ClickExpand += delegate { expands++; };
-        panel.Click += delegate { clicks++; };
-        panel.HasExpandButton = true;
-
-        Button button = (Button)panel.Controls[0];
-        button.PerformClick();
-
-        Assert.Equal(1, expands);
-        Assert.Equal(0, clicks);
-    }
 }

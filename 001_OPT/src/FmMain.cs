@@ -24,7 +24,6 @@ namespace OPT
             cmbServer.Items.AddRange(Communicator.ServerList);
 
             TimeControl.Instance.OneSecond += new EventHandler(Instance_OneSecond);
-            TimeControl.Instance.Started += new EventHandler(Instance_Reset);
             TimeControl.Instance.Stoped += new EventHandler(Instance_Reset);
             TimeControl.Instance.OneWeekPassed += new EventHandler(Instance_OneWeekPassed);
             TimeControl.Instance.GameOver += new EventHandler(Instance_GameOver);
@@ -45,13 +44,18 @@ namespace OPT
             {
                 case InstructionType.Auto: Tools.IsManual = false; break;
                 case InstructionType.Manual: Tools.IsManual = true; break;
-                case InstructionType.Start: TimeControl.Instance.Start(); break;
+                case InstructionType.Start: if (!Tools.IsPaused) Instance_Reset(this, EventArgs.Empty); TimeControl.Instance.Start(); break;
                 case InstructionType.Pause: TimeControl.Instance.Pause(); break;
                 case InstructionType.Stop: TimeControl.Instance.Stop(); break;
-                case InstructionType.Timer: TimeControl.Instance.SetTimerInterval(instruction.Number); break;
+                case InstructionType.Timer: TimeControl.Instance.SetTimerInterval(instruction.Number); nudSpeed.Value = instruction.Number; break;
                 case InstructionType.InputP1: Account.BookMaterial1 = instruction.Number; break;
                 case InstructionType.InputP2: Account.BookMaterial2 = instruction.Number; break;
             }
+            // Show what the game now holds; a field that changes here only hands the game its own value back.
+            lblTime.Text = TimeControl.Instance.GetTime();
+            (Tools.IsManual ? rbManual : rbAuto).Checked = true;
+            nudP1.Value = Account.BookMaterial1;
+            nudP2.Value = Account.BookMaterial2;
         }
 
         private void AcceptClientInstruction(InstructionType type, decimal number)

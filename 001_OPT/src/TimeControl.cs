@@ -430,7 +430,9 @@ namespace OPT
 
 
 
-            if (Tools.IsManual) return;
+            if (!Tools.IsManual)
+
+            {
 
 
 
@@ -513,6 +515,8 @@ namespace OPT
                 PinkMachine.Instance.StartP1();
 
   Step = 5;
+
+            }
 
             }
 
