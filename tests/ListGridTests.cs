@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Milario.Controls.Vista;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 public class ListGridTests
 {
@@ -149,6 +151,12 @@ public class ListGridTests
         Menu(grid, "m_Click", "P1|0");
         grid.ListAll();
         Assert.Equal(new[] { "P1", "P2", "P2" }, Column(grid, 0));
+
+        Menu(grid, "m_Click", "P1|0");
+        grid.DataSource = new object[] { new Part("P", 5, DateTime.Today, false) };
+        grid.Apply();
+        grid.ListAll();
+        Assert.Equal(new[] { "P" }, Column(grid, 0));
     }
 
     [Fact]
@@ -192,6 +200,40 @@ public class ListGridTests
         grid.RightClick();
     }
 
+    /// <summary>
+    /// Runs AAction while a timer closes every open window, each one handed first to AOnDialog.
+    /// </summary>
+    static void CloseDialogs(Action AAction, Action<Form> AOnDialog)
+    {
+        Timer timer = new Timer();
+        timer.Interval = 200;
+        timer.Tick += delegate
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                AOnDialog(form);
+                form.Close();
+            }
+        };
+        timer.Start();
+        try { AAction(); }
+        finally { timer.Dispose(); }
+    }
+
+    [Fact]
+    public void ObjectButton_OpensTheViewerOnAnArrayOfValues()
+    {
+        ListGrid grid = Grid(new Order());
+        Button button = new Button();
+        button.Tag = new SubItemInfo { Row = 0, Col = 1 };
+        List<object> shown = new List<object>();
+
+        CloseDialogs(() => typeof(ListGrid).GetMethod("btn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { button, EventArgs.Empty }),
+            delegate(Form form) { if (form is GlassForm) shown.AddRange(((ListGrid)form.Controls[0]).DataSource); });
+
+        Assert.Equal(new object[] { 1, 2 }, shown);
+    }
+
     [Fact]
     public void ConvertToExcel_WritesTheHeaderRowThenEachRowsTexts()
     {
@@ -201,9 +243,14 @@ public class ListGridTests
         grid.ConvertToExcel(file);
 
         string[] lines = File.ReadAllLines(file);
-        File.Delete(file);
         Assert.Equal(4, lines.Length);
         Assert.Equal("Name\tCount\tMade\tReady", lines[0]);
         Assert.Equal("P2\t1\t" + new DateTime(2010, 5, 1).ToShortDateString() + "\tTrue", lines[3]);
+
+        File.WriteAllText(file, "earlier");
+        ((SaveFileDialog)typeof(ListGrid).GetField("saveFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid)).FileName = file;
+        CloseDialogs(grid.ConvertToExcel, delegate(Form form) { });
+        Assert.Equal("earlier", File.ReadAllText(file));
+        File.Delete(file);
     }
 }

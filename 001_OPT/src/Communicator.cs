@@ -80,8 +80,9 @@ namespace OPT
                                 Users[instruction.Sender] = instruction.Notice;
                                 SendUserInfo();
                             }
-                            catch(Exception)
+                            catch(Exception ex)
                             {
+                                Console.WriteLine(ex.Message);
                             }
                             break;
                         }
@@ -93,8 +94,9 @@ namespace OPT
                         }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 

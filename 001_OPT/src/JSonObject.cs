@@ -497,8 +497,8 @@ namespace OPT
             this.Product1Number = Product1.ProductsNumber;
             this.Product1Remaining = Product1.RemainP1.Count;
             this.Product1Sold = Account.SaledP1;
-            // No clamp here, so the result can be negative.
-            this.Product1Unsold = Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1;
+            // Unsold product 1 is clamped at 0 in the same way.
+            this.Product1Unsold = (Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1 > 0 ? Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1 : 0);
             this.Product1SalesValue = Tools.P1Price * Account.SaledP1;
             this.Salary = Account.PaidSalary;
             // Material cost is charged on everything built, sold or not. Example: Material1 2 × 10

@@ -121,7 +121,7 @@ public partial class ListGrid : ListView
     {
         HDITEM hdi = new HDITEM();
         hdi.mask = HDI_TEXT;
-        hdi.cchTextMax = BUFFER_SIZE;
+        hdi.cchTextMax = BUFFER_SIZE / Marshal.SystemDefaultCharSize;
         hdi.pszText = Marshal.AllocHGlobal(BUFFER_SIZE);
         string text = string.Empty;
         if (Marshal.SystemDefaultCharSize == 1)
@@ -134,6 +134,7 @@ public partial class ListGrid : ListView
             User32.SendMessage(hHeader, HDM_GETITEMW, index, ref hdi);
             text = Marshal.PtrToStringAuto(hdi.pszText);
         }
+        Marshal.FreeHGlobal(hdi.pszText);
         return text;
     }
     public Rectangle GetHeaderItemRect( int index )
@@ -264,7 +265,7 @@ public partial class ListGrid : ListView
                 lvi.iItem = row;
                 lvi.mask = LVIF_TEXT;
                 lvi.iSubItem = col;
-                lvi.cchTextMax = BUFFER_SIZE;
+                lvi.cchTextMax = BUFFER_SIZE / Marshal.SystemDefaultCharSize;
                 lvi.pszText = Marshal.AllocHGlobal(BUFFER_SIZE);
                 string text = string.Empty;
                 if (Marshal.SystemDefaultCharSize == 1)
@@ -277,6 +278,7 @@ public partial class ListGrid : ListView
                     User32.SendMessage(this.Handle, LVM_GETITEMTEXTW, row, ref lvi);
                     text = Marshal.PtrToStringAuto(lvi.pszText);
                 }
+                Marshal.FreeHGlobal(lvi.pszText);
                 return text;
             }
             catch
@@ -536,9 +538,8 @@ public partial class ListGrid : ListView
                         tmpFlag.ColumnIndex = lvii.Col;
                         SubItemFlags.Add(tmpFlag);
                     }
-                    // Only types 1 and 2 toggle here. Type 3, set by SetUpdateFlag(int, int),
-                    // reaches this point and gets a flag entry, but no field of that entry
-                    // changes.
+                    // Types 1 and 2 toggle here. Type 3, set by SetUpdateFlag(int, int), marks
+                    // the entry as updated.
                     if (NowFlagType == 1)
                     {
                         tmpFlag.IsSymbol = !tmpFlag.IsSymbol;
@@ -546,6 +547,10 @@ public partial class ListGrid : ListView
                     if (NowFlagType == 2)
                     {
                         tmpFlag.IsDelete = !tmpFlag.IsDelete;
+                    }
+                    if (NowFlagType == 3)
+                    {
+                        tmpFlag.IsUpdate = true;
                     }
                 
                             this.Invalidate(lvii.Rect);
@@ -579,8 +584,8 @@ public partial class ListGrid : ListView
                             // The previous editor is removed before a new one is created, so at
                             // most one editor exists at a time. The LastControl setter relies on
                             // this because it only ever replaces index 0.
-                            this.Controls.Clear();
                             LastControl.Dispose();
+                            this.Controls.Clear();
                             LastControl = null;
 
                         }
@@ -655,7 +660,7 @@ public partial class ListGrid : ListView
                                 }
                                 else
                                 {
-                                    t_Timepicker.CustomFormat = "yyyy-MM-dd hh:mm:ss";
+                                    t_Timepicker.CustomFormat = "yyyy-MM-dd HH:mm:ss";
 
                                 }
                                 t_Timepicker.Font = new Font("Arial", 5.8F);
@@ -874,11 +879,11 @@ public partial class ListGrid : ListView
                 this.Invalidate(new Rectangle(lastMousePosition, new Size(2, 2)));
             }
         }
-        // Enter commits through textbox_Leave, even for a non-TextBox sender. The cast failure
-        // inside is caught and shown in a message box, and the editor is then hidden.
+        // Enter commits a text box through textbox_Leave, and hides the editor.
         if (e.KeyCode == Keys.Return)
         {
-            textbox_Leave(sender, null);
+            if (sender is TextBox)
+                textbox_Leave(sender, null);
             t_control.Visible = false;
         }
     }
@@ -1051,7 +1056,9 @@ public partial class ListGrid : ListView
 
         if (objValue is System.Array)
         {
-            t_ListGrid.DataSource = (Object[])objValue;
+            Object[] t_Values = new Object[((System.Array)objValue).Length];
+            ((System.Array)objValue).CopyTo(t_Values, 0);
+            t_ListGrid.DataSource = t_Values;
 
         }
         else
@@ -1061,6 +1068,7 @@ public partial class ListGrid : ListView
         t_ListGrid.Apply();
 
         form.ShowDialog();
+        form.Dispose();
         this.ApplyRow(Items[lvii.Row]);
     }
 
@@ -1284,7 +1292,8 @@ public partial class ListGrid : ListView
         }
         public void ConvertToExcel()
         {
-            this.saveFile.ShowDialog();
+            if (this.saveFile.ShowDialog() != DialogResult.OK)
+            { return; }
             string FileName = this.saveFile.FileName;
             if (FileName.Trim() == "")
             { return; }
@@ -1309,7 +1318,7 @@ public partial class ListGrid : ListView
                      pnlInfo.Controls.Add(lblInfo);
                       
                   }
-                   pnlInfo.Location = new Point((this.Left + this.Width) / 2 - pnlInfo.Width / 2, (this.Top + this.Height) / 2 - pnlInfo.Height / 2);
+                   pnlInfo.Location = new Point(this.Left + this.Width / 2 - pnlInfo.Width / 2, this.Top + this.Height / 2 - pnlInfo.Height / 2);
                    pnlInfo.BringToFront();
                    Excel.Application t_app = new Excel.ApplicationClass();
                    if (t_app == null)
@@ -1323,6 +1332,7 @@ public partial class ListGrid : ListView
                    if (this.Items.Count == 0)
                    {
                        MessageBox.Show("没有可转换的数据");
+                       t_app.Quit();
                        return;
                    }
 
@@ -1759,8 +1769,9 @@ public partial class ListGrid : ListView
             try
             {
                 this.Clear();
-                // Clear() removes both the columns and the items. Controls.Remove is called after
-                // LastControl has been cleared.
+                this.ListViewItems.Clear();
+                // Clear() removes both the columns and the items, and the rows a filter hid go
+                // with them. Controls.Remove is called after LastControl has been cleared.
                 if (this.LastControl != null)
                 {
                     this.LastControl = null;

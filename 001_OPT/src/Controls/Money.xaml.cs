@@ -256,7 +256,10 @@ namespace OPT.Controls
             // Only controls added after construction are in al, so the designer lines and labels
             // stay.
             foreach (Control c in al)
+            {
                 this.Controls.Remove(c);
+                c.Dispose();
+            }
             al.Clear();
             lblCash.Text = "Start Cash: $" + Tools.BeginCash.ToString("F2");
             lblCash.Left = 3;
