@@ -79,7 +79,7 @@ public partial class ListGrid : ListView
     #region Header Drawing
     // Header
     IntPtr hHeader = IntPtr.Zero;
-    private HeaderHook1 headerHook;
+    private HeaderHook headerHook;
     int pressedHeaderItem = -1;
     private bool tracking;
     internal bool Tracking
@@ -1400,11 +1400,11 @@ public partial class ListGrid : ListView
 
             try
             {
-                // Control ID 0 is the list view's header child. Subclassing it lets HeaderHook1
+                // Control ID 0 is the list view's header child. Subclassing it lets HeaderHook
                 // track presses and the mouse on the header.
                 hHeader = User32.GetDlgItem(this.Handle, 0);
 
-                headerHook = new HeaderHook1(this);
+                headerHook = new HeaderHook(this);
                 headerHook.AssignHandle(hHeader);
             }
             catch { }

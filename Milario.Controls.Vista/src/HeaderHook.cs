@@ -9,7 +9,7 @@ namespace Milario.Controls.Vista
     /// the item under it; a release over that same item, not on a divider, opens the grid's sort and
     /// filter menu for it.
     /// </summary>
-    internal class HeaderHook1 : NativeWindow
+    internal class HeaderHook : NativeWindow
     {
         private const int WM_LBUTTONDOWN = 0x0201;
         private const int WM_LBUTTONUP = 0x0202;
@@ -19,7 +19,7 @@ namespace Milario.Controls.Vista
         private ListGrid grid;
         private int pressedItem = -1;
 
-        public HeaderHook1(ListGrid AGrid)
+        public HeaderHook(ListGrid AGrid)
         {
             grid = AGrid;
         }
