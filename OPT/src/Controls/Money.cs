@@ -38,13 +38,13 @@ namespace OPT.Controls
         {
             InitializeComponent();
             //事件
-            PinkMachine.Instance.BeginP1Setup += new EventHandler(Instance_AfterP1Setup);
-            PinkMachine.Instance.BeginP2Setup += new EventHandler(Instance_AfterP2Setup);
+            PinkMachine.Instance.BeginP1Setup += new EventHandler(Instance_BeginP1Setup);
+            PinkMachine.Instance.BeginP2Setup += new EventHandler(Instance_BeginP2Setup);
 
-            GreenMachine.Instance.BeginStep1Setup += new EventHandler(Instance_AfterStep1Setup);
-            GreenMachine.Instance.BeginStep3Setup += new EventHandler(Instance_AfterStep3Setup);
+            GreenMachine.Instance.BeginStep1Setup += new EventHandler(Instance_BeginStep1Setup);
+            GreenMachine.Instance.BeginStep3Setup += new EventHandler(Instance_BeginStep3Setup);
 
-            YellowMachine.Instance.BeginSetup += new EventHandler(Instance_AfterSetup);
+            YellowMachine.Instance.BeginSetup += new EventHandler(Instance_BeginSetup);
 
             //订阅一周事件
             TimeControl.Instance.GameOver += new EventHandler(Instance_OneWeekPassed);
@@ -93,7 +93,7 @@ namespace OPT.Controls
 
             }
         }
-        void Instance_AfterSetup(object sender, EventArgs e)
+        void Instance_BeginSetup(object sender, EventArgs e)
         {
             Panel p = new Panel();
             p.BackColor = Color.DimGray;
@@ -116,7 +116,7 @@ namespace OPT.Controls
             l.BringToFront();
         }
 
-        void Instance_AfterStep3Setup(object sender, EventArgs e)
+        void Instance_BeginStep3Setup(object sender, EventArgs e)
         {
             Panel p = new Panel();
             p.BackColor = Color.GreenYellow;
@@ -137,7 +137,7 @@ namespace OPT.Controls
             l.BringToFront();
         }
 
-        void Instance_AfterStep1Setup(object sender, EventArgs e)
+        void Instance_BeginStep1Setup(object sender, EventArgs e)
         {
             Panel p = new Panel();
             p.BackColor = Color.Violet;
@@ -158,7 +158,7 @@ namespace OPT.Controls
             l.BringToFront();
         }
 
-        void Instance_AfterP2Setup(object sender, EventArgs e)
+        void Instance_BeginP2Setup(object sender, EventArgs e)
         {
             Panel p = new Panel();
             p.BackColor = Color.Blue;
@@ -179,7 +179,7 @@ namespace OPT.Controls
             l.BringToFront();
         }
 
-        void Instance_AfterP1Setup(object sender, EventArgs e)
+        void Instance_BeginP1Setup(object sender, EventArgs e)
         {
             Panel p = new Panel();
             p.BackColor = Color.DarkOrange;
