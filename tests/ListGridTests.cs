@@ -140,19 +140,19 @@ public class ListGridTests
     {
         ListGrid grid = Grid(Parts());
 
-        Menu(grid, "m_Click", "P2|0");
+        Menu(grid, "mFilter_Click", "P2|0");
         Assert.Equal(new[] { "P2", "P2" }, Column(grid, 0));
-        Menu(grid, "m_Click", "1|1");
+        Menu(grid, "mFilter_Click", "1|1");
         Assert.Equal(new[] { "1" }, Column(grid, 1));
 
-        Menu(grid, "m_Click", "#---#");
+        Menu(grid, "mFilter_Click", "#---#");
         Assert.Equal(3, grid.Items.Count);
 
-        Menu(grid, "m_Click", "P1|0");
+        Menu(grid, "mFilter_Click", "P1|0");
         grid.ListAll();
         Assert.Equal(new[] { "P1", "P2", "P2" }, Column(grid, 0));
 
-        Menu(grid, "m_Click", "P1|0");
+        Menu(grid, "mFilter_Click", "P1|0");
         grid.DataSource = new object[] { new Part("P", 5, DateTime.Today, false) };
         grid.Apply();
         grid.ListAll();

@@ -699,16 +699,16 @@ public partial class ListGrid : ListView
                         else
                         {
 
-                            Button t_cmb = new Button();
-                            t_cmb.Text = "…";
-                            t_cmb.Size = new Size(20, lvii.Rect.Height);
-                            t_cmb.Location = new Point(lvii.Rect.Right - 20, lvii.Rect.Y);
-                            t_cmb.KeyDown += new KeyEventHandler(Control_KeyDown);
-                            t_cmb.Click += new EventHandler(cmb_SelectedValueChanged);
-                            t_cmb.Tag = lvii;
-                            LastControl = t_cmb;
-                            this.Controls.Add(t_cmb);
-                            t_cmb.Focus();
+                            Button t_RelateButton = new Button();
+                            t_RelateButton.Text = "…";
+                            t_RelateButton.Size = new Size(20, lvii.Rect.Height);
+                            t_RelateButton.Location = new Point(lvii.Rect.Right - 20, lvii.Rect.Y);
+                            t_RelateButton.KeyDown += new KeyEventHandler(Control_KeyDown);
+                            t_RelateButton.Click += new EventHandler(btnRelate_Click);
+                            t_RelateButton.Tag = lvii;
+                            LastControl = t_RelateButton;
+                            this.Controls.Add(t_RelateButton);
+                            t_RelateButton.Focus();
                         }
                     }
                     else
@@ -967,10 +967,10 @@ public partial class ListGrid : ListView
 
     }
 
-    private void cmb_SelectedValueChanged(object sender, EventArgs e)
+    private void btnRelate_Click(object sender, EventArgs e)
     {
-        // The button is kept in TmpButton because m1_Click gets only the menu item and needs the
-        // cell info stored on the button's Tag.
+        // The button is kept in TmpButton because mRelate_Click gets only the menu item and needs
+        // the cell info stored on the button's Tag.
         TmpButton = (Button)sender;
         SubItemInfo lvii = (SubItemInfo)TmpButton.Tag;
         Object obj = this.Items[lvii.Row].Tag;
@@ -981,12 +981,12 @@ public partial class ListGrid : ListView
         System.Windows.Forms.ContextMenuStrip dropdown = new ContextMenuStrip();
         ToolStripMenuItem menu = null;
         // Each menu entry shows the related object's DisplayMember, and its Tag holds the
-        // ValueMember that m1_Click writes back.
+        // ValueMember that mRelate_Click writes back.
         foreach (Object t_obj in t_relate.Data)
         {
             menu = new ToolStripMenuItem(this.Invoke(t_obj, colbind.RelateData.DisplayMember).ToString(), null);
             menu.Tag = Invoke(t_obj, colbind.RelateData.ValueMember);
-            menu.Click += new EventHandler(m1_Click);
+            menu.Click += new EventHandler(mRelate_Click);
             dropdown.Items.Add(menu);
         }
 
@@ -994,7 +994,7 @@ public partial class ListGrid : ListView
 
     }
 
-    private void m1_Click(object sender, EventArgs e)
+    private void mRelate_Click(object sender, EventArgs e)
     {
         try
         {
@@ -2045,8 +2045,8 @@ public partial class ListGrid : ListView
             }
             if (this.Items.Count > 0 || this.ListViewItems.Count > 0)
             {
-                ToolStripMenuItem t_SortMenu=new ToolStripMenuItem("筛选",null);
-                dropdown.Items.Add(t_SortMenu);
+                ToolStripMenuItem t_FilterMenu=new ToolStripMenuItem("筛选",null);
+                dropdown.Items.Add(t_FilterMenu);
                 menu = null;
                 if (!HasAdd)
                 {
@@ -2054,18 +2054,18 @@ public partial class ListGrid : ListView
                     // "#---#" is the marker for the "(全部)" entry that restores all rows. It is
                     // offered only while some rows are hidden.
                     menu.Tag = "#---#";
-                    menu.Click += new EventHandler(m_Click);
-                    t_SortMenu.DropDownItems.Add(menu);
+                    menu.Click += new EventHandler(mFilter_Click);
+                    t_FilterMenu.DropDownItems.Add(menu);
                 }
                 for( int i = 0; i < t_list.Count; i++)
                 {
                     menu = new ToolStripMenuItem(t_list.GetByIndex(i).ToString(), null);
                     // The menu item's Tag holds the value and the column index joined by '|', and
-                    // m_Click splits it. A value that itself contains '|' splits in the wrong
+                    // mFilter_Click splits it. A value that itself contains '|' splits in the wrong
                     // place.
                     menu.Tag = t_list.GetByIndex(i).ToString() + "|" + AIndex.ToString();
-                    menu.Click += new EventHandler(m_Click);
-                    t_SortMenu.DropDownItems.Add(menu);
+                    menu.Click += new EventHandler(mFilter_Click);
+                    t_FilterMenu.DropDownItems.Add(menu);
 
                 }
             }
@@ -2081,7 +2081,7 @@ public partial class ListGrid : ListView
                 dropdown.Show(this, new Point(r1.Left - (r2.Width - this.Width), r1.Top + r1.Height));
             }
        }
-        private void m_Click(object sender, EventArgs e)
+        private void mFilter_Click(object sender, EventArgs e)
         {
             this.Controls.Clear();
             if (((ToolStripMenuItem)sender).Tag.ToString().Trim() == "#---#")
