@@ -110,8 +110,7 @@ public partial class ListGrid : ListView
         hht.pt.x = LastMousePosition.X;
         hht.pt.y = LastMousePosition.Y;
         User32.SendMessage( hHeader, HDM_HITTEST, 0, ref hht );
-        bool hit = ( hht.flags == HHT_ONDIVIDER );
-        return hit;
+        return hht.flags == HHT_ONDIVIDER;
     }
     /// <summary>
     /// The text is read into a 1024-byte buffer. The ANSI or wide message is chosen by the
@@ -141,16 +140,14 @@ public partial class ListGrid : ListView
     {
         RECT rc = new RECT();
         User32.SendMessage( hHeader, HDM_GETITEMRECT, index, ref rc );
-        System.Drawing.Rectangle r = new Rectangle(rc.left, rc.top, rc.right-rc.left, rc.bottom - rc.top);
-        return r;
+        return new Rectangle(rc.left, rc.top, rc.right-rc.left, rc.bottom - rc.top);
     }
 
     private Rectangle GetHeaderCtrlRect()
     {
         RECT rc = new RECT();
         User32.GetClientRect( hHeader, ref rc );
-        Rectangle r = new Rectangle(rc.left, rc.top, rc.right - rc.left, rc.bottom - rc.top);
-        return r;
+        return new Rectangle(rc.left, rc.top, rc.right - rc.left, rc.bottom - rc.top);
     }
     private void DoHeaderCustomDrawing(ref Message m)
     {
@@ -161,14 +158,9 @@ public partial class ListGrid : ListView
         NMCUSTOMDRAW nmcdHeader = (NMCUSTOMDRAW)m.GetLParam(typeof(NMCUSTOMDRAW));
         Graphics g = Graphics.FromHdc( nmcdHeader.hdc );
 
-        Rectangle rcHeader = GetHeaderCtrlRect();
-
         Rectangle rc = GetHeaderItemRect( nmcdHeader.dwItemSpec );
 
-        int left = rc.Left;
-        int width = rc.Width;
-
-            g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.SystemColors.ScrollBar), left, rc.Top, width, rc.Height);
+            g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.SystemColors.ScrollBar), rc.Left, rc.Top, rc.Width, rc.Height);
             // The pressed look is drawn only once. PressedHeaderItem is cleared right after, so
             // the next repaint shows the normal look unless something sets the value again.
             if (nmcdHeader.dwItemSpec == PressedHeaderItem && !IsCursorOnDivider() && !Tracking)
@@ -216,10 +208,10 @@ public partial class ListGrid : ListView
             // sent and DoHeaderCustomDrawing never runs.
             switch ( nmcd.dwDrawStage )
             {
-                case (int)CDDS_PREPAINT:
+                case CDDS_PREPAINT:
                     m.Result = (IntPtr)CDRF_NOTIFYITEMDRAW;
                     break;
-                case (int)CDDS_ITEMPREPAINT:
+                case CDDS_ITEMPREPAINT:
                     DoHeaderCustomDrawing(ref m);
                     break;
             }
@@ -230,7 +222,6 @@ public partial class ListGrid : ListView
         {
             m.Result = (IntPtr)CDRF_DODEFAULT;
             NMCUSTOMDRAW nmcd = (NMCUSTOMDRAW)m.GetLParam(typeof(NMCUSTOMDRAW));
-            IntPtr hwndList = this.Handle;
             if (nmcd.hdr.hwndFrom != this.Handle)
                 return false;
 
@@ -238,15 +229,15 @@ public partial class ListGrid : ListView
             // sub-item notifications, and only the combined item-and-sub-item stage is drawn by
             // hand.
             switch( nmcd.dwDrawStage ) {
-                case (int)CDDS_PREPAINT:
+                case CDDS_PREPAINT:
                     m.Result = (IntPtr)CDRF_NOTIFYITEMDRAW;
                     break;
-                case (int)CDDS_ITEMPREPAINT:
+                case CDDS_ITEMPREPAINT:
                     // CDRF_NOTIFYSUBITEMDRAW has the same value as CDRF_NOTIFYITEMDRAW (0x20). The
                     // list tells the two requests apart by the stage it is answering.
                     m.Result = (IntPtr)CDRF_NOTIFYSUBITEMDRAW;
                     break;
-                case (int)CDDS_ITEMPREPAINT | (int)CDDS_SUBITEM:
+                case CDDS_ITEMPREPAINT | CDDS_SUBITEM:
                     DoListCustomDrawing(ref m);
                     break;
             }
@@ -291,12 +282,10 @@ public partial class ListGrid : ListView
     /// </summary>
     private Rectangle AdjustFirstItemRect(Rectangle rc)
         {
-            ListViewItem item = this.Items[0];
             if (Columns.Count > 1)
             {
                 Rectangle r = this.GetSubItemRect(0, 1);
-                Rectangle rcSub = new Rectangle(rc.Left, rc.Top, r.Left - rc.Left, rc.Height);
-                return rcSub;
+                return new Rectangle(rc.Left, rc.Top, r.Left - rc.Left, rc.Height);
             }
             return rc;
         }
@@ -311,14 +300,12 @@ public partial class ListGrid : ListView
             rcSubItem.top = col;
             rcSubItem.left = 0;
             User32.SendMessage(this.Handle, LVM_GETSUBITEMRECT, row, ref rcSubItem);
-            Rectangle r = new Rectangle(rcSubItem.left, rcSubItem.top, rcSubItem.right - rcSubItem.left, rcSubItem.bottom - rcSubItem.top);
-            return r;
+            return new Rectangle(rcSubItem.left, rcSubItem.top, rcSubItem.right - rcSubItem.left, rcSubItem.bottom - rcSubItem.top);
         }
 
      protected bool IsRowSelected( int row )
         {
-            ListViewItem item = this.Items[row];
-            return item.Selected;
+            return this.Items[row].Selected;
         }
 
     private void InitializeCheckBoxesImageList()
@@ -352,7 +339,6 @@ public partial class ListGrid : ListView
                  g.FillRectangle(new System.Drawing.SolidBrush(ColorSetting.HoverColor1), rcBounds.Left+1, rcBounds.Top+1, rcBounds.Width-2, rcBounds.Height - n);
                  if (col == 0)
                  {
-                     Color clr = Color.FromKnownColor(KnownColor.Highlight);
                      int n2 = 1;
                      if (this.GridLines) { n2 = 2; }
                      g.DrawRectangle(new Pen(ColorSetting.HoverColor1), rcBounds.Left + 1, rcBounds.Top, rcBounds.Width - 2, rcBounds.Height - n2);
@@ -361,7 +347,7 @@ public partial class ListGrid : ListView
             else
             {
                 // Column 0 is trimmed here so the background fill does not spread over the other
-                // columns. The later trim at 337 then runs on a rect that is already narrowed and
+                // columns. The trim below the fill then runs on a rect that is already narrowed and
                 // leaves it unchanged.
                 if (col == 0) { rcBounds = AdjustFirstItemRect(rcBounds); }
               // A sub-item left at the default Window colour shows the row's BackColor. Any other
@@ -398,7 +384,7 @@ public partial class ListGrid : ListView
                     Image img = il.Images[item.ImageIndex];
                     if (img != null)
                     {
-                        g.DrawImage(il.Images[item.ImageIndex], rcBounds.Left + textLeftMargin + IMAGE_WIDTH, rcBounds.Top);
+                        g.DrawImage(img, rcBounds.Left + textLeftMargin + IMAGE_WIDTH, rcBounds.Top);
                         ptText.X += IMAGE_WIDTH;
                         rcBounds.Width = rcBounds.Width - IMAGE_WIDTH;
                     }
@@ -410,7 +396,7 @@ public partial class ListGrid : ListView
                 Image img = il.Images[item.ImageIndex];
                 if (img != null)
                 {
-                    g.DrawImage(il.Images[item.ImageIndex], rcBounds.Left + textLeftMargin, rcBounds.Top);
+                    g.DrawImage(img, rcBounds.Left + textLeftMargin, rcBounds.Top);
                     ptText.X += IMAGE_WIDTH;
                     rcBounds.Width = rcBounds.Width - IMAGE_WIDTH;
                 }
@@ -666,7 +652,7 @@ public partial class ListGrid : ListView
                                 t_Timepicker.Font = new Font("Arial", 5.8F);
                                 t_Timepicker.Tag = lvii;
                                 t_Timepicker.Text = "";
-                                t_Timepicker.Value = (System.DateTime)obj_member_value;
+                                t_Timepicker.Value = tmp_t;
                                 t_Timepicker.KeyDown += new KeyEventHandler(Control_KeyDown);
                                 t_Timepicker.ValueChanged += new EventHandler(picker_ValueChanged);
                                 t_Timepicker.Location = new Point(lvii.Rect.X, lvii.Rect.Y);
@@ -743,7 +729,6 @@ public partial class ListGrid : ListView
         switch (message.Msg)
         {
             case WM_ERASEBKGND:
-                IntPtr wParam = message.WParam;
                 break;
 
             // Header notifications come to the list as WM_NOTIFY because the header is its child
@@ -895,7 +880,7 @@ public partial class ListGrid : ListView
             SubItemInfo lvii = (SubItemInfo)t_CheckBox.Tag;
             Object obj = this.Items[lvii.Row].Tag;
             ColumnBind colbind = ColumnDataBinds[lvii.Col];
-            Object objValue = (Object)Invoke(obj, colbind.DisplayMember);
+            Object objValue = Invoke(obj, colbind.DisplayMember);
             // Writes back only when the value changed. A field is tried before a property, with
             // any visibility and case-insensitive matching. After the write, the cell is marked as
             // updated and redrawn.
@@ -933,7 +918,7 @@ public partial class ListGrid : ListView
 
             Object objItem = this.Items[lvii.Row].Tag;
             ColumnBind colbind = ColumnDataBinds[lvii.Col];
-            Object objValue = (Object)Invoke(objItem, colbind.DisplayMember);
+            Object objValue = Invoke(objItem, colbind.DisplayMember);
             // The comparison is done on trimmed strings, so edits that change only whitespace do
             // nothing. Convert.ChangeType throws on text that does not fit the member's type, and
             // that error goes to the message box.
@@ -1002,7 +987,7 @@ public partial class ListGrid : ListView
 
             Object objItem = this.Items[lvii.Row].Tag;
             ColumnBind colbind = this.ColumnDataBinds[lvii.Col];
-            Object objValue = (Object)Invoke(objItem, colbind.DisplayMember);
+            Object objValue = Invoke(objItem, colbind.DisplayMember);
             if (objValue.ToString().Trim() != ((ToolStripMenuItem)sender).Tag.ToString().Trim())
             {
                 System.Reflection.FieldInfo t_fieldInfo = objItem.GetType().GetField(colbind.DisplayMember, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.SetField);
@@ -1036,7 +1021,7 @@ public partial class ListGrid : ListView
         SubItemInfo lvii = (SubItemInfo)t_control.Tag;
         Object objRow = this.Items[lvii.Row].Tag;
         ColumnBind colbind = ColumnDataBinds[lvii.Col];
-        Object objValue = (Object)Invoke(objRow, colbind.DisplayMember);
+        Object objValue = Invoke(objRow, colbind.DisplayMember);
 
         // A subscriber to ObjectButtonClick replaces the built-in viewer. Otherwise the member
         // value, or each element if it is an array, is shown in a modal nested ListGrid.
@@ -1123,7 +1108,7 @@ public partial class ListGrid : ListView
             object member_Value=null;
             if (colbind.DisplayMember.Trim() != "")
             {
-                member_Value = (Object)Invoke(obj, colbind.DisplayMember);
+                member_Value = Invoke(obj, colbind.DisplayMember);
             }
              MoreButtonClick(obj, member_Value, lvii.Row, lvii.Col);
         }
@@ -1141,7 +1126,7 @@ public partial class ListGrid : ListView
                 SubItemInfo lvii = (SubItemInfo)t_picker.Tag;
                 Object objItem = this.Items[lvii.Row].Tag;
                 ColumnBind colbind = ColumnDataBinds[lvii.Col];
-                Object objValue = (Object)Invoke(objItem, colbind.DisplayMember);
+                Object objValue = Invoke(objItem, colbind.DisplayMember);
                 if (objValue.ToString().Trim() != t_picker.Value.ToString().Trim())
                 {
                     System.Reflection.FieldInfo t_fieldInfo = objItem.GetType().GetField(colbind.DisplayMember, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.SetField);
@@ -1346,7 +1331,6 @@ public partial class ListGrid : ListView
                    {
                        System.Windows.Forms.Application.DoEvents();
                        lblInfo.Text = "正在导出数据第" + Convert.ToString(iRow + 1) + "行";
-                       Object t_obj = this.Items[iRow];
                        System.Windows.Forms.Application.DoEvents();
                        for (int iCol = 0; iCol < Columns.Count; iCol++)
                        {
@@ -1410,7 +1394,6 @@ public partial class ListGrid : ListView
             catch { }
         }
 
-        private int counter = 0;
         protected override void OnClick(EventArgs e)
         {
             if (this.FocusedItem == null)
@@ -1547,16 +1530,14 @@ public partial class ListGrid : ListView
             { Columns.RemoveAt(AIndex); }
             public ColumnBinds Clone()
             {
-                ArrayList ACols = (ArrayList)Columns.Clone();
                 ColumnBinds t_Cols = new ColumnBinds(this.ListGrid);
-                t_Cols.Columns = ACols;
+                t_Cols.Columns = (ArrayList)Columns.Clone();
                 return t_Cols;
             }
             public ColumnBinds Clone(ListGrid AGrid)
             {
-                ArrayList ACols = (ArrayList)Columns.Clone();
                 ColumnBinds t_Cols = new ColumnBinds(AGrid);
-                t_Cols.Columns = ACols;
+                t_Cols.Columns = (ArrayList)Columns.Clone();
                 return t_Cols;
             }
             public ColumnBind this[int AColumn]
@@ -1835,7 +1816,7 @@ public partial class ListGrid : ListView
                 if (this._DataSource == null) { return; }
                 foreach (Object obj in this._DataSource)
                 {
-                    ListViewItem item = ApplyRow(obj);
+                    ApplyRow(obj);
                 }
                 #endregion
             }
@@ -1934,8 +1915,7 @@ public partial class ListGrid : ListView
             }
             Object objItem = item.Tag;
             if (Bind.DisplayMember.Trim() == "") { return; }
-            Object objValue = (Object)Invoke(objItem, Bind.DisplayMember);
-            #region 2
+            Object objValue = Invoke(objItem, Bind.DisplayMember);
                 if (objValue == null)
                 {
                     return;
@@ -1946,10 +1926,10 @@ public partial class ListGrid : ListView
                     {
                         foreach (Object t_obj in Bind.RelateData.Data)
                         {
-                            Object t_objValue = (Object)Invoke(t_obj, Bind.RelateData.ValueMember);
+                            Object t_objValue = Invoke(t_obj, Bind.RelateData.ValueMember);
                             if (t_objValue.ToString().Trim() == objValue.ToString().Trim())
                             {
-                                Object t_objValue2 = (Object)Invoke(t_obj, Bind.RelateData.DisplayMember);
+                                Object t_objValue2 = Invoke(t_obj, Bind.RelateData.DisplayMember);
                                 this.SetValueType(t_objValue2, i);
                                 item.SubItems[i].Text = t_objValue2.ToString();
                                 return;
@@ -1995,8 +1975,6 @@ public partial class ListGrid : ListView
                     }
                 }
                 item.SubItems[i].Text = "……";
-
-            #endregion
 
         }
         private bool _NeedFilter = true;
@@ -2070,9 +2048,6 @@ public partial class ListGrid : ListView
                 }
             }
  
-            int Width = 0;
-            for (int i = 0; i < AIndex; i++)
-            { Width += this.Columns[i].Width; }
             Rectangle r1 = this.GetHeaderItemRect(AIndex);
             r1 = this.AdjustFirstItemRect(r1);
             Rectangle r2 = this.GetHeaderCtrlRect();
@@ -2095,9 +2070,7 @@ public partial class ListGrid : ListView
             }
             else
             {
-                string s1 = ((ToolStripMenuItem)sender).Tag.ToString();
-                string tmp_s = s1;
-                string[] s = tmp_s.Split('|');
+                string[] s = ((ToolStripMenuItem)sender).Tag.ToString().Split('|');
                 if (this.Items.Count == 0) { return; }
                 int j = Convert.ToInt32(s[1]);
                 // Rows that do not match are moved into ListViewItems and not deleted, so ListAll
@@ -2129,7 +2102,6 @@ public partial class ListGrid : ListView
         protected ImageList iFlag;
         private SortOrder sortOrder;
         private int sortColumn = -1;
-        private ArrayList rowSorterList = new ArrayList();
     }
 
 }
