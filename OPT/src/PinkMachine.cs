@@ -144,9 +144,9 @@ namespace OPT
             {
                 if (Product1 == null)//有启动生产的条件但没有开始
                 {
-                    // A new P1 needs cash above 10, booked material, and more time left than one
-                    // P1 takes, so it can finish before the clock ends.
-                    if (Account.Money > 10 && Account.BookMaterial1 > 0 && TimeControl.Instance.TimeRemain() > Tools.P1Time)
+                    // A new P1 needs cash above the cost of its material, booked material, and more
+                    // time left than one P1 takes, so it can finish before the clock ends.
+                    if (Account.Money > Tools.Material1 && Account.BookMaterial1 > 0 && TimeControl.Instance.TimeRemain() > Tools.P1Time)
                     {
                         Product1 = new Product1();
                         this.Product1.StartProduce();

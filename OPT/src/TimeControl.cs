@@ -324,11 +324,11 @@ namespace OPT
 
         #region SetTimerInterval
 
-        public void SetTimerInterval(int micSeconds)
+        public void SetTimerInterval(int milliseconds)
 
         {
 
-            Trigger.Interval = micSeconds;
+            Trigger.Interval = milliseconds;
 
         }
 

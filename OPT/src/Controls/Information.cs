@@ -39,7 +39,7 @@ namespace OPT.Controls
         private String Time = "";
         private InformationLevel Level = InformationLevel.Normal;
         private Int32 offset = 1;
-        private Boolean flag = true;
+        private Boolean expanded = true;
         private int initHeight = 0;
 
         private void Information_Load(object sender, EventArgs e)
@@ -76,16 +76,16 @@ namespace OPT.Controls
         /// </summary>
         private void pnlMain_ClickExpand(object sender, EventArgs e)
         {
-            if (flag)
+            if (expanded)
             {
                 initHeight = this.Height;
                 this.Height = 20;
-                flag = false;
+                expanded = false;
             }
             else
             {
                 this.Height = initHeight;
-                flag = true;
+                expanded = true;
             }
         }
     }

@@ -33,7 +33,7 @@ namespace OPT.Controls
         /// Every control added after construction is tracked here, so Reset can remove the chart
         /// marks while the designer controls stay.
         /// </summary>
-        ArrayList al = new ArrayList();
+        ArrayList AddedControls = new ArrayList();
         public Money()
         {
             InitializeComponent();
@@ -64,7 +64,7 @@ namespace OPT.Controls
             p.BackColor = Color.Red;
             p.Top = this.Height - Convert.ToInt32((Account.Money + Tools.Salary) / 60);
             // X is the shifted time from the last Go, and one pixel stands for ten time units.
-            p.Left = Convert.ToInt32(X / 10);
+            p.Left = X / 10;
             this.Controls.Add(p);
             p.BringToFront();
 
@@ -86,7 +86,7 @@ namespace OPT.Controls
             // by Reset.
             try
             {
-                al.Add(e.Control);
+                AddedControls.Add(e.Control);
             }
             catch
             {
@@ -226,7 +226,7 @@ namespace OPT.Controls
             // Same $60-per-pixel scale; cash above Height*60 gives a negative Top, and negative
             // cash drops the point below the control.
             p.Top = this.Height - System.Convert.ToInt32(Account.Money / 60);
-            p.Left = Convert.ToInt32(X / 10);
+            p.Left = X / 10;
             lblBall.Left = p.Left - 8;
             lblBall.Top = p.Top - 8;
             this.Controls.Add(p);
@@ -253,14 +253,14 @@ namespace OPT.Controls
         /// </summary>
         public void Reset()
         {
-            // Only controls added after construction are in al, so the designer lines and labels
-            // stay.
-            foreach (Control c in al)
+            // Only controls added after construction are in AddedControls, so the designer lines and
+            // labels stay.
+            foreach (Control c in AddedControls)
             {
                 this.Controls.Remove(c);
                 c.Dispose();
             }
-            al.Clear();
+            AddedControls.Clear();
             lblCash.Text = "Start Cash: $" + Tools.BeginCash.ToString("F2");
             lblCash.Left = 3;
             lblCash.Top = 35;
