@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
 
-using WillSocket;								 
-
 
 
 namespace OPT

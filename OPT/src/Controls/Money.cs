@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using OPT;
 using System.Collections;
-using System.Xml.Serialization;
 
 namespace OPT.Controls
 {
