@@ -484,8 +484,8 @@ namespace OPT
             this.ProductsNumber = Product.ProductsNumber;
             this.ProductsRemaining = Product.RemainP;
             this.ProductsSold = Product.ProductsNumber - Product.RemainP;
-            // Example: with 10 built, 3 remaining and PPrice 5, ProductsSold is 7 and the sales
-            // value is 35.
+            // Example: with 10 built, 3 remaining and PPrice 60, ProductsSold is 7 and the sales
+            // value is 420.
             this.ProductsSalesValue = Tools.PPrice * (Product.ProductsNumber - Product.RemainP);
             this.Product2Number = Subassembly.ProductsNumber;
             this.Product2Remaining = Subassembly.RemainP2.Count;
@@ -501,8 +501,8 @@ namespace OPT
             this.Product1Unsold = (Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1 > 0 ? Product1.ProductsNumber - Product1.RemainP1.Count - Account.SaledP1 : 0);
             this.Product1SalesValue = Tools.P1Price * Account.SaledP1;
             this.Salary = Account.PaidSalary;
-            // Material cost is charged on everything built, sold or not. Example: Material1 2 × 10
-            // plus Material2 3 × 4 gives 32.
+            // Material cost is charged on everything built, sold or not. Example: 2 P1s at
+            // Material1 (10) plus 3 subassemblies at Material2 (10) give 50.
             this.MCost = Tools.Material1 * Product1.ProductsNumber + Tools.Material2 * Subassembly.ProductsNumber;
             this.MoneyRemaining = Account.Money;
             this.Timestamp = TimeControl.Instance.GetTime();

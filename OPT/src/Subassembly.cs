@@ -147,7 +147,7 @@ namespace OPT
             if (!IsProcessing)
                 return;
             NeedTime--;
-            // With P2Step1Time at 3, the step ends on the third Move after processing starts; a
+            // With P2Step1Time at 10, the step ends on the tenth Move after processing starts; a
             // NeedTime of 0 or less would never reach 0 again.
             if (NeedTime == 0)
             {

@@ -56,7 +56,7 @@ namespace OPT.Controls
 
             Panel p = new Panel();
             p.Width = p.Height = 1;
-            // A scale of $60 per pixel: wages of 600 give a bar 10 px tall, drawn from the cash
+            // A scale of $60 per pixel: wages of 2500 give a bar 42 px tall, drawn from the cash
             // level before wages were paid.
             p.Height = Convert.ToInt32(Tools.Salary / 60);
             p.BackColor = Color.Red;
